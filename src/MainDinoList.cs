@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows exactly one dino model, the one stored as the equipped character.
+/// </summary>
+public class MainDinoList : MonoBehaviour {
+
+    [SerializeField]
+    public GameObject[] m_dinoList;
+
+    private int m_selectedIndex;
+	private void Awake() {
+        for (int i = 0; i < m_dinoList.Length; i++) {
+            m_dinoList[i].SetActive(false);
+        }
+
+        // EquipmentChar must be a valid index into m_dinoList, or this throws.
+        m_selectedIndex = PlayerPrefsEx.EquipmentChar;
+        m_dinoList[m_selectedIndex].SetActive(true);
+    }
+
+    public void SetEquipDino() {
+        BuffItemList item = null;
+
+        // The item component is taken from the old dino before it is hidden, then reused after the
+        // swap.
+        item = m_dinoList[m_selectedIndex].GetComponentInChildren<BuffItemList>();
+        item.DisableItem();
+
+        m_dinoList[m_selectedIndex].SetActive(false);
+        m_selectedIndex = PlayerPrefsEx.EquipmentChar;
+        m_dinoList[m_selectedIndex].SetActive(true);
+
+        item.SetItem(PlayerPrefsEx.EquipmentItem);
+    }
+}
