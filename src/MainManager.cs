@@ -1,6 +1,15 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+public enum MAIN_BUTTON_TYPE
+{
+    Start,
+    Unit,
+    Item,
+    Close,
+    Exit
+}
+
 /// <summary>
 /// Drives the main menu; m_canvasMenus is indexed by camera position: 0 unit shop, 1 main menu, 2
 /// item shop.

@@ -1,5 +1,15 @@
 using UnityEngine;
 
+// None: 게임 시작 전, 워프 중 (대기 상태)
+public enum PlayerState
+{
+    None,
+    Normal,
+    Attack,
+    CheckMap,
+    Dead
+}
+
 /// <summary>
 /// Player controller: runs toward the camera's flattened gaze, attacks whatever the forward ray
 /// hits, drains stamina then health, and raises static events that UI and effects subscribe to.

@@ -1,6 +1,23 @@
 using System.Collections;
 using UnityEngine;
 
+// Create가 첫 값: 씬 로딩 시 OnEnable은 StartCreation이 배열을 만들기 전에 반환
+public enum RespawnState
+{
+    Create,
+    Wait,
+    Respawn,
+    End
+}
+
+// 생성할 몬스터의 프리팹과 수
+[System.Serializable]
+public class CreateEnemyInfo
+{
+    public GameObject m_enemyPrefab;
+    public int m_count;
+}
+
 /// <summary>
 /// Owns one group of enemies: spawns them once, then after the player has left the area and
 /// StartRespawn has been called, waits m_respawnTime and revives only the dead ones.
