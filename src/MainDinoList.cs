@@ -22,8 +22,7 @@ public class MainDinoList : MonoBehaviour {
     public void SetEquipDino() {
         BuffItemList item = null;
 
-        // The item component is taken from the old dino before it is hidden, then reused after the
-        // swap.
+        // The old dino's item is turned off before it is hidden; the new dino's is set after the swap.
         item = m_dinoList[m_selectedIndex].GetComponentInChildren<BuffItemList>();
         item.DisableItem();
 
@@ -31,6 +30,7 @@ public class MainDinoList : MonoBehaviour {
         m_selectedIndex = PlayerPrefsEx.EquipmentChar;
         m_dinoList[m_selectedIndex].SetActive(true);
 
+        item = m_dinoList[m_selectedIndex].GetComponentInChildren<BuffItemList>();
         item.SetItem(PlayerPrefsEx.EquipmentItem);
     }
 }

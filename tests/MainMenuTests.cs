@@ -128,6 +128,32 @@ public class MainMenuTests
         Assert.Equal(2, PlayerPrefs.GetInt("EquipmentItem"));
     }
 
+    private static void Shop(string button, string entry)
+    {
+        Click(button);
+        Wait(2.1f);
+        Click(entry);
+        Engine.PressKey(KeyCode.Escape);
+        Wait(2.1f);
+    }
+
+    [Fact]
+    public void SwitchingDinosLeavesOnlyTheEquippedBuff()
+    {
+        Begin("Main", () =>
+        {
+            PlayerPrefsEx.UserCoin = 1000;
+            PlayerPrefsEx.EquipmentItem = 2;
+        });
+        Shop("UnitButton", "Unit1");
+        Assert.True(Find("Dino1Item2").activeInHierarchy);
+        Shop("ItemButton", "Item5");
+        Shop("UnitButton", "Unit0");
+
+        Assert.True(Find("Dino0Item5").activeInHierarchy);
+        Assert.False(Find("Dino0Item2").activeSelf);
+    }
+
     [Fact]
     public void RewardedAdShowsOnlyWhenReady()
     {
