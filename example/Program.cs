@@ -32,7 +32,7 @@ public static class Host
         int space = line.IndexOf(' ');
         string command = space < 0 ? line : line.Substring(0, space);
         string argument = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
-        GameObject target = Engine.Find(argument, true);
+        GameObject target = Engine.Find(argument, false) ?? Engine.Find(argument, true);
         bool active = target != null && target.activeInHierarchy;
 
         if (command == "wait" && float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds))
@@ -46,7 +46,7 @@ public static class Host
         else if (command == "click" && active)
             Engine.Click(target);
         else if (command == "look" || command == "click" || command == "show")
-            Console.WriteLine("no active object named '" + argument + "'");
+            Console.WriteLine("no " + (command == "show" ? "" : "active ") + "object named '" + argument + "'");
         else
             Console.WriteLine("unknown command: " + line);
     }
