@@ -71,13 +71,7 @@ public class GameManager : MonoBehaviour
         }
 
         // MainManager.Awake와 같이 이번 판의 상태를 초기화
-        GlobalVars.CurrHealth = 0;
-        GlobalVars.CurrStemina = 0f;
-        GlobalVars.PlayingGame = false;
-        GlobalVars.currScene = 1;
-        GlobalVars.currPortal = 0;
-        PlayerPrefsEx.KillAnimals = PlayerPrefsEx.KillHumans = PlayerPrefsEx.KillDinos = PlayerPrefsEx.GetCoinCount = 0;
-
+        GlobalVars.ClearRunState();
         m_fadeManager.FadeOut("Scene01");
     }
 }

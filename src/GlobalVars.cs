@@ -13,6 +13,18 @@ public class GlobalVars : MonoBehaviour
 
     public static bool PlayingGame = false;
 
+    // 새 판: 첫 스테이지, 기본 시작 위치, 이번 판의 기록 초기화
+    public static void ClearRunState()
+    {
+        CurrHealth = 0;
+        CurrStemina = 0f;
+        PlayingGame = false;
+        currScene = 1;
+        currPortal = 0;
+
+        PlayerPrefsEx.KillAnimals = PlayerPrefsEx.KillHumans = PlayerPrefsEx.KillDinos = PlayerPrefsEx.GetCoinCount = 0;
+    }
+
     public static string InsertCommaInNumeric(string numText)
     {
         if (numText.Length < 4)

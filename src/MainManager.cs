@@ -53,13 +53,7 @@ public class MainManager : MonoBehaviour {
 
         // Clears per-run state so a new game starts fresh from the first scene and the default
         // spawn.
-        GlobalVars.CurrHealth = 0;
-        GlobalVars.CurrStemina = 0f;
-        GlobalVars.PlayingGame = false;
-        GlobalVars.currScene = 1;
-        GlobalVars.currPortal = 0;
-
-        PlayerPrefsEx.KillAnimals = PlayerPrefsEx.KillHumans = PlayerPrefsEx.KillDinos = PlayerPrefsEx.GetCoinCount = 0;
+        GlobalVars.ClearRunState();
     }
 
     private void OnApplicationQuit() {

@@ -12,9 +12,7 @@ public static class Game
         PlayerPrefsEx.UserCoin = PlayerPrefsEx.EquipmentChar = 0;
         PlayerPrefsEx.EquipmentItem = -1;
         typeof(PlayerPrefsEx).GetField("m_ownedChars", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 1);
-        GlobalVars.PlayingGame = false;
-        GlobalVars.currPortal = 0;
-        PlayerPrefsEx.KillDinos = PlayerPrefsEx.KillHumans = PlayerPrefsEx.KillAnimals = PlayerPrefsEx.GetCoinCount = 0;
+        GlobalVars.ClearRunState();
         UnityEngine.Random.InitState(7);
         if (setup != null)
             setup();
