@@ -147,9 +147,9 @@ public class PlayerCharCtrl : CharObject
 
     public override void OnDamage(int damage)
     {
-        // No damage is taken while protected or while the state is None (before start or during a
-        // warp).
-        if (m_bProtection || m_playerState == PlayerState.None) return;
+        // No damage is taken while protected, while the state is None (before start or during a
+        // warp) or after death.
+        if (m_bProtection || m_playerState == PlayerState.None || m_playerState == PlayerState.Dead) return;
 
         // 폭포 들어가보기 장착시 20% 회피
         if (PlayerPrefsEx.EquipmentItem == 3)

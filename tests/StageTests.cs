@@ -141,6 +141,8 @@ public class StageTests
         Assert.Equal("12,345", Get<Text>("GetCoinText").text);
         Assert.Equal("0", Get<Text>("KillDinoText").text);
         Assert.Equal(13345, PlayerPrefsEx.UserCoin);
+        player.OnDamage(20);
+        Assert.Equal(13345, PlayerPrefsEx.UserCoin);
 
         Look("MainButton");
         Wait(4.5f);
