@@ -230,6 +230,9 @@ public class PlayerCharCtrl : CharObject
         Utility.GetLengthInAnimator(m_charInfo.m_charName + "_Attack", m_avatar, out length);
         yield return new WaitForSeconds(length + m_charInfo.m_attackDelay);
 
+        // Opening the map ends the attack chain; closing it lets Move start a new one.
+        if (m_playerState != PlayerState.Attack) yield break;
+
         RaycastHit hit;
         if (!CheckRayCastHit(Camera.main.transform.forward, out hit, true))
         {

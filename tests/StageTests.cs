@@ -107,6 +107,17 @@ public class StageTests
     }
 
     [Fact]
+    public void OpeningTheMapMidAttackHoldsThePlayer()
+    {
+        PlayerCharCtrl player = StartStage();
+        Look("DinoEnemy(Clone)");
+        WaitUntil(() => player.m_playerState == PlayerState.Attack, 10f);
+        player.SetMinimap(true);
+        Wait(1.2f);
+        Assert.Equal(PlayerState.CheckMap, player.m_playerState);
+    }
+
+    [Fact]
     public void ZoneHandoverSwitchesRespawnSets()
     {
         StartStage();
