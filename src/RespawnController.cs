@@ -129,7 +129,7 @@ public class RespawnController : MonoBehaviour
         }
 
         // 플레이어가 영역 밖에 있을 때 외부판단을 받고 현재 리스폰 상태가 아닐 경우 리스폰 시작
-        if (m_isStartRespawn && !m_isPlayerIn && m_respawnState != RespawnState.Respawn)
+        if (m_isStartRespawn && !m_isPlayerIn && m_respawnState != RespawnState.Respawn && m_respawnState != RespawnState.End)
         {
             m_respawnState = RespawnState.Respawn;
         }

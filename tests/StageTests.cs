@@ -68,6 +68,18 @@ public class StageTests
     }
 
     [Fact]
+    public void ReleasedEnemiesStayReleased()
+    {
+        StartStage();
+        Look("DinoEnemy(Clone)");
+        WaitUntil(() => Dino.IsDead(), 10f);
+        RespawnController set = Get<RespawnController>("RespawnSet0");
+        set.ReleaseEnemys();
+        Wait(3.5f);
+        Assert.Equal(RespawnState.End, set.m_respawnState);
+    }
+
+    [Fact]
     public void HungerDrainsHealthUntilHealed()
     {
         PlayerCharCtrl player = StartStage();
