@@ -59,8 +59,9 @@ public class VREyeRaycaster : MonoBehaviour
                 DeactiveLastInteractible();
             }
 
-            // A hit without VRInteractive still clears the last target here, but Out is not sent
-            // to it.
+            // A hit without VRInteractive sends Out to the last target before clearing it.
+            if (interactible == null)
+                DeactiveLastInteractible();
             m_lastInteractive = interactible;
 
             if (m_Reticle)

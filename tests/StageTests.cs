@@ -37,6 +37,20 @@ public class StageTests
     }
 
     [Fact]
+    public void GazeMovingOffAButtonOntoAPlainColliderResetsIt()
+    {
+        Begin("Scene01");
+        Wait(1.5f);
+        Scenes.Make("Wall", null, Camera.main.transform.position + new Vector3(3, 0, 5), typeof(BoxCollider)).layer = Scenes.UILayer;
+        Look("StartButton");
+        Wait(1f);
+        Look("Wall");
+        Wait(1f);
+        Assert.Equal(0f, Get<Slider>("StartButton").value);
+        Assert.Equal(PlayerState.None, Get<PlayerCharCtrl>("Player").m_playerState);
+    }
+
+    [Fact]
     public void RunningAtAnEnemyKillsItWhileItHurtsThePlayer()
     {
         PlayerCharCtrl player = StartStage();
