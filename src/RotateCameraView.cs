@@ -8,7 +8,7 @@ public class RotateCameraView : MonoBehaviour
     void Update()
     {
         // Eases this object's yaw toward the camera's; a larger damp value makes it follow faster.
-        float desirY = Mathf.LerpAngle(Camera.main.transform.eulerAngles.y, transform.eulerAngles.y, m_dampRotate * Time.deltaTime);
+        float desirY = Mathf.LerpAngle(transform.eulerAngles.y, Camera.main.transform.eulerAngles.y, m_dampRotate * Time.deltaTime);
         Quaternion rotation = Quaternion.Euler(0, desirY, 0);
         transform.localRotation = rotation;
     }

@@ -51,6 +51,17 @@ public class StageTests
     }
 
     [Fact]
+    public void UnitUIEasesTowardTheHeadsYaw()
+    {
+        Begin("Scene01");
+        Wait(1.5f);
+        Look("DinoEnemy(Clone)");
+        Wait(Engine.FrameTime);
+        float head = Camera.main.transform.eulerAngles.y;
+        Assert.InRange(Find("UnitUI").transform.eulerAngles.y, 1f, head / 2);
+    }
+
+    [Fact]
     public void RunningAtAnEnemyKillsItWhileItHurtsThePlayer()
     {
         PlayerCharCtrl player = StartStage();
