@@ -97,7 +97,7 @@ public class PlayerDamageEffect : MonoBehaviour
             m_fadeMaterial.SetPass(0);
             GL.PushMatrix();
             GL.LoadOrtho();
-            Graphics.DrawTexture(new Rect(0, 0, 1, 1), m_damageTx);
+            Graphics.DrawTexture(new Rect(0, 0, 1, 1), m_damageTx, m_fadeMaterial);
             GL.End();
             GL.PopMatrix();
         }

@@ -110,7 +110,7 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void DrawTexture(Rect screenRect, Texture texture) { }
+        public static void DrawTexture(Rect screenRect, Texture texture, Material mat = null) { }
     }
 
     public class CanvasGroup : Behaviour
