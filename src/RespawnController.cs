@@ -86,7 +86,7 @@ public class RespawnController : MonoBehaviour
                     rotation = Quaternion.Euler(0f, Random.Range(0f, 360f), 0f);
                     // Y comes from the prefab's own local height, so only X and Z are randomised.
                     createdEnemy = Instantiate(m_enemysOfScene[i].m_enemyPrefab,
-                                                            Vector3.zero, rotation) as GameObject;
+                                                            Vector3.zero, rotation);
                     createdEnemy.transform.localPosition =
                                         new Vector3(location.x,
                                         m_enemysOfScene[i].m_enemyPrefab.transform.localPosition.y, location.z);
