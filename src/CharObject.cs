@@ -34,10 +34,8 @@ public abstract class CharObject : MonoBehaviour
             Debug.DrawRay(m_rayStartPos.position, direction * m_charInfo.m_attackRange, Color.red);
         }
 
-        bool result = false;
         // The ray length is the attack range, so hits beyond it are not reported even when
         // visible.
-        result = Physics.Raycast(ray, out hit, m_charInfo.m_attackRange, m_inclusionLayer);
-        return result;
+        return Physics.Raycast(ray, out hit, m_charInfo.m_attackRange, m_inclusionLayer);
     }
 }

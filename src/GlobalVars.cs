@@ -58,9 +58,7 @@ public class GlobalVars : MonoBehaviour
 
     public static string InsertCommaInNumeric(int numeric)
     {
-        string numText = numeric.ToString();
-        numText = InsertCommaInNumeric(numText);
-        return numText;
+        return InsertCommaInNumeric(numeric.ToString());
     }
 
     public static string TimeString(float seconds)

@@ -49,11 +49,9 @@ public class ItemInfo
 
     public string GetTimeString()
     {
-        string TimeText = string.Empty;
         // Uses the Minutes and Seconds components, not totals: 3725 seconds shows "02:05",
         // dropping the hour, and 90.7 shows "01:30".
-        TimeText = string.Format("{0:00}:{1:00}", m_timeSet.Minutes, m_timeSet.Seconds);
-        return TimeText;
+        return string.Format("{0:00}:{1:00}", m_timeSet.Minutes, m_timeSet.Seconds);
     }
 
     ~ItemInfo()
